@@ -1,0 +1,42 @@
+using System.Windows.Forms;
+using LMUtilRes10;
+using KernelManageObject;
+
+using PBAlertNS;
+using LMWebCreatorKernelRes10;
+using KernContainerNS;
+using KernFileContainerNS;
+using System.Diagnostics;
+using System.ComponentModel;
+
+namespace LMServiceBlog.My
+{
+	[EditorBrowsable(EditorBrowsableState.Advanced)]
+	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "12.0.0.0")]
+	internal sealed class MySettings : global::System.Configuration.ApplicationSettingsBase
+	{
+		private static MySettings defaultInstance = ((MySettings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new MySettings())));
+		
+		public static MySettings Default
+		{
+			get
+			{
+				return defaultInstance;
+			}
+		}
+	}
+	
+	[global::Microsoft.VisualBasic.HideModuleNameAttribute()]
+	[global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+	internal static class MySettingsProperty
+	{
+		[global::System.ComponentModel.Design.HelpKeywordAttribute("My.Settings")]
+		internal static global::LMServiceBlog.My.MySettings Settings
+		{
+			get
+			{
+				return global::LMServiceBlog.My.MySettings.Default;
+			}
+		}
+	}
+}
