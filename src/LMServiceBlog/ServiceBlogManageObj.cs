@@ -416,6 +416,16 @@ namespace LMServiceBlog
             return strTextObj;
         }
 
+        /// <summary>
+        /// The placeholder picture for the exported HTML while no blog is chosen
+        /// </summary>
+        public string GetBidonImagePathForHTML()
+        {
+            MemoryStream ms = new MemoryStream();
+            m_bmpDraw.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+            return "data:image/png;base64," + Convert.ToBase64String(ms.ToArray());
+        }
+
         public override bool ExportHTMLLayoutObjectPre(KernFileIO.KernFileIO fio, string strFrameStart, string strFrameEnd, string alt, string userid, ref int tab)
         {
             fio.WriteString(BuildHTMLString());
@@ -487,7 +497,7 @@ namespace LMServiceBlog
             OBJServiceBlog destobj = obj as OBJServiceBlog;
 
             //retrieve copy to make a perfect clone
-            string jsonString = JsonConvert.SerializeObject(CurrentBlog);
+            string jsonString = JsonConvert.SerializeObject(destobj.CurrentBlog);
             CurrentBlog = JsonConvert.DeserializeObject<Blog>(jsonString);
         }
 

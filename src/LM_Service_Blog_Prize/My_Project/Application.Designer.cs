@@ -24,6 +24,17 @@ namespace LMServiceBlog.My
 				return defaultInstance;
 			}
 		}
+
+		//Address of the blog web service; a program's .config can point it elsewhere
+		[global::System.Configuration.ApplicationScopedSettingAttribute()]
+		[global::System.Configuration.DefaultSettingValueAttribute("http://localhost:8731/")]
+		public string WebServiceAddress
+		{
+			get
+			{
+				return ((string)(this["WebServiceAddress"]));
+			}
+		}
 	}
 	
 	[global::Microsoft.VisualBasic.HideModuleNameAttribute()]
