@@ -39,6 +39,7 @@ namespace LMServiceBlog
 
         //Snappy shot global attributes
         public Bitmap m_snappyShot = null;
+        private readonly object m_snappyShotLock = new object();
         private bool m_snappyShotIsReady = false;
         private bool m_isLoadinSnappyShot = false;
         private BackgroundWorker bgWorkerGetSnappyShot;
@@ -328,22 +329,26 @@ namespace LMServiceBlog
         /// </summary>
         public override void Draw(Graphics graf, int xi, int yi, int wi, int hi)
         {
-            if (CurrentBlog != null && m_snappyShot != null)
+            //The snapshot worker releases the snapshot under the same lock
+            lock (m_snappyShotLock)
             {
-                if(m_snappyShotIsReady)
-                    graf.DrawImage(m_snappyShot, xi, yi, wi, hi);
+                if (CurrentBlog != null && m_snappyShot != null)
+                {
+                    if(m_snappyShotIsReady)
+                        graf.DrawImage(m_snappyShot, xi, yi, wi, hi);
+                    else
+                        graf.DrawImage(PixelateImage(ref m_snappyShot), xi, yi, wi, hi);
+                }
                 else
-                    graf.DrawImage(PixelateImage(ref m_snappyShot), xi, yi, wi, hi);
-            }
-            else
-            {
-                //Draw a colored rectangle for the service
-                graf.FillRectangle(new SolidBrush(Color.FromArgb(255, 200, 200, 200)), xi, yi, wi, hi);
-                graf.DrawRectangle(Pens.Black, xi, yi, wi - 1, hi - 1);
+                {
+                    //Draw a colored rectangle for the service
+                    graf.FillRectangle(new SolidBrush(Color.FromArgb(255, 200, 200, 200)), xi, yi, wi, hi);
+                    graf.DrawRectangle(Pens.Black, xi, yi, wi - 1, hi - 1);
 
-                int centerW = Convert.ToInt32((double)(m_objectwrp.w - m_bmpDraw.Width) / 2 + 0.5);
-                int centerH = Convert.ToInt32((double)(m_objectwrp.h - m_bmpDraw.Height) / 2 + 0.5);
-                graf.DrawImage(m_bmpDraw, xi + centerW, yi + centerH);
+                    int centerW = Convert.ToInt32((double)(m_objectwrp.w - m_bmpDraw.Width) / 2 + 0.5);
+                    int centerH = Convert.ToInt32((double)(m_objectwrp.h - m_bmpDraw.Height) / 2 + 0.5);
+                    graf.DrawImage(m_bmpDraw, xi + centerW, yi + centerH);
+                }
             }
         }
         #endregion
@@ -356,20 +361,23 @@ namespace LMServiceBlog
         public override void DrawThumbnail(Graphics graf, int wi, int hi)
         {
             
-            //Image take the spot.
-            if (m_snappyShot != null)
+            lock (m_snappyShotLock)
             {
-                int x, y, w, h;
-                x = y = w = h = 0;
-                VBHelpers.GetBestFitRect(m_objectwrp.w, m_objectwrp.h, wi, hi, ref x, ref y, ref w, ref h);
+                //Image take the spot.
+                if (m_snappyShot != null)
+                {
+                    int x, y, w, h;
+                    x = y = w = h = 0;
+                    VBHelpers.GetBestFitRect(m_objectwrp.w, m_objectwrp.h, wi, hi, ref x, ref y, ref w, ref h);
 
-                graf.DrawImage(m_snappyShot, x, y, w, h);
-            }
-            //Default thumbnail
-            else
-            {
-                if (m_bmpThumbnail != null)
-                    graf.DrawImage(m_bmpThumbnail, 0, 0, wi, hi);
+                    graf.DrawImage(m_snappyShot, x, y, w, h);
+                }
+                //Default thumbnail
+                else
+                {
+                    if (m_bmpThumbnail != null)
+                        graf.DrawImage(m_bmpThumbnail, 0, 0, wi, hi);
+                }
             }
             
         }
@@ -623,9 +631,12 @@ namespace LMServiceBlog
             catch
             {
                 m_isLoadinSnappyShot = false;
-                if (m_snappyShot != null)
-                    m_snappyShot.Dispose();
-                m_snappyShot = null;
+                lock (m_snappyShotLock)
+                {
+                    if (m_snappyShot != null)
+                        m_snappyShot.Dispose();
+                    m_snappyShot = null;
+                }
                 m_snappyShotIsReady = false;
             }
 

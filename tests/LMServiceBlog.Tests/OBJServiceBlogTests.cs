@@ -114,6 +114,16 @@ namespace LMServiceBlog.Tests
             blog.route.image += "/missing";
             Choose(obj, blog);
             Assert.Equal(Grey, Paint(obj).GetPixel(10, 10).ToArgb());
+
+            //The designer goes on drawing while the next download fails and the last snapshot is released
+            Choose(obj, obj.WebService.GetBlogs()[0]);
+            int count = m_changes + 2;
+            obj.CurrentBlog = blog;
+            obj.ReGenerate();
+            for (int i = 0; i < 1000 && m_changes < count; i++)
+                Paint(obj);
+            WaitChanges(count);
+            Assert.Equal(Grey, Paint(obj).GetPixel(10, 10).ToArgb());
         }
 
         [Fact]
