@@ -25,7 +25,6 @@ namespace LMServiceBlog
 
             object objt = objet;
             base.SetObjectBase(ref objt);
-            objet = (CLMObject)objt;
 
             m_obj = (OBJServiceBlog)manobjet;
         }

@@ -95,7 +95,7 @@ namespace LMServiceBlog
             m_ResMan = new ResourceManager("LMServiceBlog.strings", this.GetType().Assembly);
             
             m_privateobjectwrp = objet;
-            object kernelt = m_kernel;
+            object kernelt;
             m_objectwrp.GetKernel(out kernelt);
             m_kernel = (CLMKernel)kernelt;
 
@@ -183,8 +183,7 @@ namespace LMServiceBlog
 
         public override string SetPageMarkerTag()
         {
-            string text = "ServiceBlog {";
-            return text;
+            return "ServiceBlog {";
         }
 
 
@@ -221,9 +220,8 @@ namespace LMServiceBlog
         private Bitmap PixelateImage(ref Bitmap originalBitmap)
         {
 
-            Graphics g = null;
             Bitmap copyOriginalBitmap = new Bitmap(originalBitmap);
-            g = Graphics.FromImage(copyOriginalBitmap);
+            Graphics g = Graphics.FromImage(copyOriginalBitmap);
 
             for (int intX = 0; intX <= originalBitmap.Width; intX += 20)
             {
@@ -319,8 +317,7 @@ namespace LMServiceBlog
                 }
             }
 
-            Bitmap result = copyOriginalBitmap;
-            return result;
+            return copyOriginalBitmap;
         }
 
 
@@ -453,15 +450,13 @@ namespace LMServiceBlog
 
         public override string GetPresetName()
         {
-            string name = m_ResMan.GetString("RES_ABRVNAME");
-            return name;
+            return m_ResMan.GetString("RES_ABRVNAME");
         }
 
 
         public override object GetPropertyClass()
         {
-            object netcomptr = m_netcomclass;
-            return netcomptr;
+            return m_netcomclass;
         }
 
         /// <summary>
