@@ -497,10 +497,10 @@ namespace LMServiceBlog
         /// </summary>
         public override void CopyFrom(CLMManageObject obj)
         {
-            OBJServiceBlog destobj = obj as OBJServiceBlog;
+            OBJServiceBlog srcobj = obj as OBJServiceBlog;
 
             //retrieve copy to make a perfect clone
-            string jsonString = JsonConvert.SerializeObject(destobj.CurrentBlog);
+            string jsonString = JsonConvert.SerializeObject(srcobj.CurrentBlog);
             CurrentBlog = JsonConvert.DeserializeObject<Blog>(jsonString);
         }
 

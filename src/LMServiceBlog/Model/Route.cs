@@ -9,7 +9,7 @@ using KernFileContainerNS;
 namespace LMServiceBlog.Model
 {
     /// <summary>
-    /// 路由配置
+    /// Routes of a blog on the web service
     /// </summary>
     public class Route
     {
